@@ -238,7 +238,10 @@ public class ObjectOpenClose : MonoBehaviour
     IEnumerator W()
     {
         yield return new WaitForSeconds(2f);
-        // AllObj must still hold an entry here; an empty list makes the index throw.
+        if (GameManager.GMInstance.AllObj.Count == 0)
+        {
+            yield break;
+        }
         GameManager.GMInstance.FindName = GameManager.GMInstance.AllObj[0].name;
         GameManager.GMInstance.HintText.text = "Find " + GameManager.GMInstance.FindName + " To Unlock Door";
         GameManager.GMInstance.HintText.gameObject.SetActive(true);
