@@ -82,7 +82,7 @@ public static class Program
                 ui.Add(shown.name);
             }
         }
-        string screen = "ui: " + string.Join(", ", ui) + "\nview: " + string.Join(", ", Object.FindObjectsOfType<Camera>().Select(camera => camera.name));
+        string screen = ("ui: " + string.Join(", ", ui)).TrimEnd() + "\n" + ("view: " + string.Join(", ", Object.FindObjectsOfType<Camera>().Select(camera => camera.name))).TrimEnd();
         if (Time.timeScale == 0)
         {
             screen += "\npaused";

@@ -106,7 +106,7 @@ namespace UnityEngine
 
         public void StartCoroutine(IEnumerator routine)
         {
-            PlayerLoop.StartCoroutine(this, routine);
+            PlayerLoop.StartCoroutine(routine);
         }
 
         public void InvokeRepeating(string methodName, float time, float repeatRate)

@@ -126,7 +126,7 @@ namespace UnityEngine
             }
         }
 
-        internal static void StartCoroutine(MonoBehaviour owner, IEnumerator body)
+        internal static void StartCoroutine(IEnumerator body)
         {
             Routine routine = new Routine { Body = body };
             routines.Add(routine);

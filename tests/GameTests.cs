@@ -42,7 +42,7 @@ public class GameTests
 
     static bool Shown(string name)
     {
-        return Program.Screen().Split('\n')[0].Substring(4).Split(", ").Any(shown => shown == name || shown.StartsWith(name + " \""));
+        return Program.Screen().Split('\n')[0].Split(':', ',').Skip(1).Select(shown => shown.Trim()).Any(shown => shown == name || shown.StartsWith(name + " \""));
     }
 
     static T Get<T>(string name) where T : Component
