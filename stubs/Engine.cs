@@ -12,7 +12,6 @@ namespace UnityEngine
     {
         internal static double now;
 
-        public static float time => (float)now;
         public static float deltaTime { get; internal set; }
         public static float timeScale { get; set; } = 1;
         public static int frameCount { get; internal set; }

@@ -108,7 +108,7 @@ public class GameTests
     {
         Open(unlockLevel: 2);
         Run("click Play", "click Level3", "wait 15.9");
-        Assert.Equal(new[] { Manager.Levels[2] }, Manager.Levels.Where(level => level.activeSelf));
+        Assert.Equal(new[] { Manager.Levels[2] }, Manager.Levels.Where(level => level.activeInHierarchy));
         Assert.Equal(Manager.CamAnimPos[2].position, Manager.StartCam.transform.position);
         Assert.DoesNotContain("enemy:", Program.Screen());
         Run("wait 0.2");
@@ -198,7 +198,7 @@ public class GameTests
         Assert.DoesNotContain("paused", Program.Screen());
         Run("click Pause");
         Assert.Contains("scene: 1", Run("click Restart"));
-        Assert.True(Manager.Levels[2].activeSelf && Time.timeScale == 1);
+        Assert.True(Manager.Levels[2].activeInHierarchy && Time.timeScale == 1);
         Run("wait 16.1", "click Pause", "click Home");
         Assert.True(Application.loadedLevel == 0 && Shown("Front") && Time.timeScale == 1);
     }
