@@ -80,6 +80,7 @@ public class GameManager : MonoBehaviour
     public bool UnlockTheDoor;
     public bool GameWin;
     public bool LockerKey;
+    public bool CarKey;
 
 
     public GameObject ChaseTarget;

@@ -22,6 +22,7 @@ public class GrannyTarget : MonoBehaviour
 
     public bool Wander;
     public bool Walk;
+    public bool Attack;
 
     public AudioSource a;
     public AudioClip Laugh;
@@ -82,8 +83,8 @@ public class GrannyTarget : MonoBehaviour
             if (GameManager.GMInstance.IsChase == true)
             {
                 SelecetdTarget = GameManager.GMInstance.ChaseTarget.transform;
-                // Within 2.5 units the chase ends: either the attack starts or the player is
-                // dropped.
+                // Within 2.5 units the chase ends: either the attack starts, once, or the
+                // player is dropped.
                 if (Vector3.Distance(transform.position, SelecetdTarget.position) < 2.5)
                 {
 
@@ -91,8 +92,9 @@ public class GrannyTarget : MonoBehaviour
                     {
                         // Layers 8 and 9 are the only player layers checked anywhere here; under
                         // any other layer the agent just stands in range doing nothing.
-                        if (Player.gameObject.layer == 8 || Player.gameObject.layer == 9)
+                        if ((Player.gameObject.layer == 8 || Player.gameObject.layer == 9) && Attack == false)
                         {
+                            Attack = true;
                             SelecetdTarget.GetChild(0).gameObject.SetActive(false);
                             transform.GetChild(2).gameObject.SetActive(true);
 
@@ -114,8 +116,9 @@ public class GrannyTarget : MonoBehaviour
                         Wander = true;
                         GameManager.GMInstance.a1.Stop();
                     }
-                    else if (GameManager.GMInstance.IsDetectInRange == false && Player.gameObject.layer == 8)
+                    else if (GameManager.GMInstance.IsDetectInRange == false && Player.gameObject.layer == 8 && Attack == false)
                     {
+                        Attack = true;
                         SelecetdTarget.GetChild(0).gameObject.SetActive(false);
                         transform.GetChild(2).gameObject.SetActive(true);
 
@@ -246,15 +249,15 @@ public class GrannyTarget : MonoBehaviour
     }
     public void SelectTarget()
     {
-        // R and PreR are always equal by the end, so the second draw always happens and a repeat
-        // of the last target is still possible; Targets must not be empty.
+        // A draw that repeats the last target is drawn once more, so a repeat is still possible;
+        // Targets must not be empty.
         R = Random.Range(0, Targets.Length);
-        PreR = R;
         if (PreR == R)
         {
             R = Random.Range(0, Targets.Length);
             PreR = R;
         }
+        PreR = R;
         SelecetdTarget = Targets[R];
         Agent.SetDestination(SelecetdTarget.position);
         Walk = true;

@@ -53,18 +53,21 @@ public class ObjectOpenClose : MonoBehaviour
             GameManager.GMInstance.a1.PlayOneShot(DoorOpen);
             if (GameManager.GMInstance.PickedObj!=null)
             {
-                // Only the held locker key, used on the Locker-tagged object, is released back to
-                // physics. Clearing LockerKey makes Player show the locker hint again.
+                // Only the held locker key used on the Locker-tagged object, or the car key used on
+                // the car, is released back to physics. Clearing LockerKey makes Player show the
+                // locker hint again.
                 if (GameManager.GMInstance.PickedObj.name == "Locker" && gameObject.tag == "Locker")
                 {
                     GameManager.GMInstance.PickedObj.gameObject.GetComponent<Rigidbody>().isKinematic = false;
-                    IsDrop = false;
+                    GameManager.GMInstance.PickedObj.transform.parent = null;
+                    GameManager.GMInstance.PickedObj.GetComponent<ObjectOpenClose>().IsDrop = false;
                     GameManager.GMInstance.LockerKey = false;
                 }
-                else if (GameManager.GMInstance.PickedObj.name == "CarKey")
+                else if (GameManager.GMInstance.PickedObj.name == "CarKey" && gameObject.tag == "Car")
                 {
                     GameManager.GMInstance.PickedObj.gameObject.GetComponent<Rigidbody>().isKinematic = false;
-                    IsDrop = false;                    
+                    GameManager.GMInstance.PickedObj.transform.parent = null;
+                    GameManager.GMInstance.PickedObj.GetComponent<ObjectOpenClose>().IsDrop = false;
                 }
                 
             }
@@ -87,7 +90,7 @@ public class ObjectOpenClose : MonoBehaviour
     }
 
     /// <summary>
-    /// Toggles hiding under a bed. OpenObj must be the camera here, which Player.OnTriggerEnter
+    /// Toggles hiding under a bed. MainCam must be the camera here, which Player.OnTriggerEnter
     /// sets on entering a "Bad" trigger, and its parent must carry the Rigidbody.
     /// </summary>
     public void BadDown()
@@ -95,11 +98,11 @@ public class ObjectOpenClose : MonoBehaviour
         GameManager.GMInstance.a1.PlayOneShot(GameManager.GMInstance.ButtonSound);
         if (IsDown == false)
         {
-            GameManager.GMInstance.OpenObj.transform.parent.gameObject.layer = 9;
-            GameManager.GMInstance.OpenObj.transform.position = transform.GetChild(0).transform.position;
-            GameManager.GMInstance.OpenObj.transform.rotation = transform.GetChild(0).transform.rotation;
+            MainCam.transform.parent.gameObject.layer = 9;
+            MainCam.transform.position = transform.GetChild(0).transform.position;
+            MainCam.transform.rotation = transform.GetChild(0).transform.rotation;
             // Kinematic while hidden so physics cannot push the body out of the hiding pose.
-            GameManager.GMInstance.OpenObj.transform.parent.GetComponent<Rigidbody>().isKinematic = true;
+            MainCam.transform.parent.GetComponent<Rigidbody>().isKinematic = true;
             
             GameManager.GMInstance.BadDown.gameObject.SetActive(false);
 
@@ -112,10 +115,10 @@ public class ObjectOpenClose : MonoBehaviour
         else
         {
             // Physics is restored before the camera is moved back to CamPos.
-            GameManager.GMInstance.OpenObj.transform.parent.GetComponent<Rigidbody>().isKinematic = false;
-            GameManager.GMInstance.OpenObj.transform.parent.gameObject.layer = 8;
-            GameManager.GMInstance.OpenObj.transform.position = CamPos.transform.position;
-            GameManager.GMInstance.OpenObj.transform.rotation = CamPos.transform.rotation;
+            MainCam.transform.parent.GetComponent<Rigidbody>().isKinematic = false;
+            MainCam.transform.parent.gameObject.layer = 8;
+            MainCam.transform.position = CamPos.transform.position;
+            MainCam.transform.rotation = CamPos.transform.rotation;
 
             GameManager.GMInstance.PlayerWalk.gameObject.SetActive(true);
             GameManager.GMInstance.Rotate.gameObject.SetActive(true);
@@ -153,6 +156,10 @@ public class ObjectOpenClose : MonoBehaviour
             if (gameObject.name=="Locker")
             {
                 GameManager.GMInstance.LockerKey = true;
+            }
+            else if (gameObject.name == "CarKey")
+            {
+                GameManager.GMInstance.CarKey = true;
             }
             // Locker and CarKey get no Drop button; they are released only by opening the locker
             // or car in CheckBool.
@@ -202,11 +209,11 @@ public class ObjectOpenClose : MonoBehaviour
             GameManager.GMInstance.a1.PlayOneShot(Drop);
             GameManager.GMInstance.IsHear = true;
             GameManager.GMInstance.HearTarget = this.gameObject;
-            // Player opens the main door once this count equals SelectedCount.
-            GameManager.GMInstance.DoorUnlock++;
-            // Only the first use removes the tool from AllObj and shows the next hint.
+            // Only the first use counts the lock, removes the tool from AllObj and shows the next
+            // hint. Player opens the main door once this count equals SelectedCount.
             if (GameManager.GMInstance.AllObj.Contains(this.gameObject))
             {
+                GameManager.GMInstance.DoorUnlock++;
                 GameManager.GMInstance.AllObj.Remove(this.gameObject);
                 StartCoroutine(W());
             }

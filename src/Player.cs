@@ -118,8 +118,8 @@ public class Player : MonoBehaviour
             }
             else if (hit.collider.tag == "Car")
             {
-                // Any held object enables the car prompt, not only the car key.
-                if (GameManager.GMInstance.PickedObj != null)
+                // Only the car key, once picked up, enables the car prompt.
+                if (GameManager.GMInstance.CarKey == true)
                 {
                     if (Vector3.Distance(transform.position, hit.collider.transform.position) > 2f && Vector3.Distance(transform.position, hit.collider.transform.position) <2.5f)
                     {
@@ -157,7 +157,7 @@ public class Player : MonoBehaviour
     }
 
     /// <summary>
-    /// Entering a bed trigger points OpenObj at the camera for ObjectOpenClose.BadDown. Any other
+    /// Entering a bed trigger hands the camera to the bed's ObjectOpenClose.BadDown. Any other
     /// trigger hides both bed buttons.
     /// </summary>
     public void OnTriggerEnter(Collider B)
@@ -166,7 +166,7 @@ public class Player : MonoBehaviour
         {
             GameManager.GMInstance.BadDown.gameObject.SetActive(true);
             GameManager.GMInstance.BadUp.gameObject.SetActive(false);
-            GameManager.GMInstance.OpenObj = Cam.gameObject;
+            B.GetComponent<ObjectOpenClose>().MainCam = Cam.gameObject;
             GameManager.GMInstance.BadObj = B.gameObject;
         }
         else

@@ -134,6 +134,8 @@ public class GameTests
         Assert.True(Shown("HintText \"Find Locker Key To Unlock Locker\"") && !Shown("OpenObject"));
         Run("stand Car 2.2");
         Assert.False(Shown("OpenObject"));
+        Run("stand Hammer 1.6", "click PickUp", "stand Car 2.2");
+        Assert.False(Shown("OpenObject"));
         Run("stand CarKey 1.6", "click PickUp", "stand Car 2.2");
         Assert.True(Shown("OpenObject"));
     }
@@ -159,6 +161,8 @@ public class GameTests
         Assert.Equal(new[] { "Code" }, Manager.AllObj.Select(tool => tool.name));
         Run("wait 2");
         Assert.True(Shown("HintText \"Find Code To Unlock Door\""));
+        Run("stand Hammer 1.6", "click PickUp", "stand Hammer 2", "click Drop");
+        Assert.Equal(1, Manager.DoorUnlock);
     }
 
     [Fact]
@@ -186,6 +190,8 @@ public class GameTests
         Assert.Equal(8, Manager.Player.layer);
         Assert.True(Shown("BadDown") && !Shown("BadUp") && Shown("PlayerWalk"));
         Assert.Equal(Manager.Player.transform.GetChild(1).position, Manager.Player.transform.GetChild(0).position);
+        Run("move RoomDoor Bed", "stand Bed 0.5", "click BadDown");
+        Assert.Equal(9, Manager.Player.layer);
     }
 
     [Fact]
@@ -211,7 +217,7 @@ public class GameTests
         Assert.True(Manager.IsChase);
         Assert.Equal(0, Manager.DoorUnlock);
         Assert.True(Manager.Locks[0].GetComponent<Rigidbody>().isKinematic);
-        Run("wait 12");
+        Assert.Single(Run("wait 12").Split('\n'), line => line == "sound: GrannyAttack");
         Assert.True(Shown("GameOver") && Shown("Blood") && !Shown("Pause"));
         Assert.Contains("view: AttackCam\npaused", Program.Screen());
     }
