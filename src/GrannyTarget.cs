@@ -255,7 +255,6 @@ public class GrannyTarget : MonoBehaviour
         if (PreR == R)
         {
             R = Random.Range(0, Targets.Length);
-            PreR = R;
         }
         PreR = R;
         SelecetdTarget = Targets[R];
