@@ -9,7 +9,7 @@ using UnityEngine.AI;
 public class GrannyTarget : MonoBehaviour
 {
     public Transform[] Targets;
-    public Transform SelecetdTarget;
+    public Transform SelectedTarget;
     public Transform Player;
 
     public GameObject Door;
@@ -48,10 +48,10 @@ public class GrannyTarget : MonoBehaviour
     {
         RaycastHit hit;
         Vector3 fwd = transform.TransformDirection(Vector3.forward);
-        Debug.DrawRay(transform.GetChild(0).transform.position, fwd, Color.red);
+        Debug.DrawRay(transform.GetChild(0).position, fwd, Color.red);
         // A ray 2 units long from the first child opens any closed door tagged Door in front of
         // it, so the agent can walk through.
-        if (Physics.Raycast(transform.GetChild(0).transform.position, fwd, out hit, 2))
+        if (Physics.Raycast(transform.GetChild(0).position, fwd, out hit, 2))
         {
             if (hit.collider.tag == "Door")
             {
@@ -82,10 +82,10 @@ public class GrannyTarget : MonoBehaviour
         {
             if (GameManager.GMInstance.IsChase == true)
             {
-                SelecetdTarget = GameManager.GMInstance.ChaseTarget.transform;
+                SelectedTarget = GameManager.GMInstance.ChaseTarget.transform;
                 // Within 2.5 units the chase ends: either the attack starts, once, or the
                 // player is dropped.
-                if (Vector3.Distance(transform.position, SelecetdTarget.position) < 2.5)
+                if (Vector3.Distance(transform.position, SelectedTarget.position) < 2.5)
                 {
 
                     if (GameManager.GMInstance.IsDetectInRange == true)
@@ -95,17 +95,17 @@ public class GrannyTarget : MonoBehaviour
                         if ((Player.gameObject.layer == 8 || Player.gameObject.layer == 9) && Attack == false)
                         {
                             Attack = true;
-                            SelecetdTarget.GetChild(0).gameObject.SetActive(false);
+                            SelectedTarget.GetChild(0).gameObject.SetActive(false);
                             transform.GetChild(2).gameObject.SetActive(true);
 
                             GameManager.GMInstance.IsHear = false;
                             // The target's first child is put back to this local offset as the
                             // attack starts.
-                            SelecetdTarget.transform.GetChild(0).localPosition = new Vector3(0f, 1.22f, 0f);
+                            SelectedTarget.GetChild(0).localPosition = new Vector3(0f, 1.22f, 0f);
                             Walk = false;
                             GameManager.GMInstance.a1.PlayOneShot(GrannyAttack);
                             gameObject.GetComponent<Animator>().SetBool("Walk", false);
-                            StartCoroutine(BoolFalse()); 
+                            StartCoroutine(AttackPlayer()); 
                         }
                     }
                     else if (GameManager.GMInstance.IsDetectInRange == false && Player.gameObject.layer == 9)
@@ -119,21 +119,21 @@ public class GrannyTarget : MonoBehaviour
                     else if (GameManager.GMInstance.IsDetectInRange == false && Player.gameObject.layer == 8 && Attack == false)
                     {
                         Attack = true;
-                        SelecetdTarget.GetChild(0).gameObject.SetActive(false);
+                        SelectedTarget.GetChild(0).gameObject.SetActive(false);
                         transform.GetChild(2).gameObject.SetActive(true);
 
                         GameManager.GMInstance.IsHear = false;
-                        SelecetdTarget.transform.GetChild(0).localPosition = new Vector3(0f, 1.22f, 0f);
+                        SelectedTarget.GetChild(0).localPosition = new Vector3(0f, 1.22f, 0f);
                         Walk = false;
                         GameManager.GMInstance.a1.PlayOneShot(GrannyAttack);
                         gameObject.GetComponent<Animator>().SetBool("Walk", false);
-                        StartCoroutine(BoolFalse());
+                        StartCoroutine(AttackPlayer());
                     }
                 }
                 else
                 {
                     Walk = true;
-                    Agent.SetDestination(SelecetdTarget.position);
+                    Agent.SetDestination(SelectedTarget.position);
                     gameObject.GetComponent<Animator>().SetBool("Walk", true);
                     // Chasing uses speed 4 and wandering uses speed 1, which SelectTarget sets.
                     Agent.speed = 4f;
@@ -146,8 +146,8 @@ public class GrannyTarget : MonoBehaviour
             }
             else if (GameManager.GMInstance.IsHear == true)
             {
-                SelecetdTarget = GameManager.GMInstance.HearTarget.transform;
-                Agent.SetDestination(SelecetdTarget.position);
+                SelectedTarget = GameManager.GMInstance.HearTarget.transform;
+                Agent.SetDestination(SelectedTarget.position);
                 Walk = true;
                 gameObject.GetComponent<Animator>().SetBool("Walk", true);
 
@@ -185,7 +185,7 @@ public class GrannyTarget : MonoBehaviour
                         Agent.speed = 4f;
                     }
                 }
-                else if (Vector3.Distance(transform.position, SelecetdTarget.position) <= 2)
+                else if (Vector3.Distance(transform.position, SelectedTarget.position) <= 2)
                 {
                     GameManager.GMInstance.IsHear = false;
                 }
@@ -194,7 +194,7 @@ public class GrannyTarget : MonoBehaviour
             {
                 // Within 1 unit of the wander point the agent laughs, waits 3 s and picks a new
                 // one; ischange keeps this from firing again during the wait.
-                if (Vector3.Distance(transform.position, SelecetdTarget.position) <= 1f)
+                if (Vector3.Distance(transform.position, SelectedTarget.position) <= 1f)
                 {
                     if (ischange == false)
                     {
@@ -257,11 +257,11 @@ public class GrannyTarget : MonoBehaviour
             R = Random.Range(0, Targets.Length);
         }
         PreR = R;
-        SelecetdTarget = Targets[R];
-        Agent.SetDestination(SelecetdTarget.position);
+        SelectedTarget = Targets[R];
+        Agent.SetDestination(SelectedTarget.position);
         Walk = true;
         gameObject.GetComponent<Animator>().SetBool("Walk", true);
-        Agent.speed = 1f; ;
+        Agent.speed = 1f;
         ischange = false;
     }
     IEnumerator ChangeTarget()
@@ -273,7 +273,7 @@ public class GrannyTarget : MonoBehaviour
     /// Attack timeline: blood overlay after 0.8 s, the agent's third child drops under physics and
     /// touch buttons hide at 1 s, and game over is set at 2.2 s.
     /// </summary>
-    IEnumerator BoolFalse()
+    IEnumerator AttackPlayer()
     {
         yield return new WaitForSeconds(0.8f);
         GameManager.GMInstance.Blood.gameObject.SetActive(true);

@@ -229,7 +229,7 @@ public class GameTests
         PlayLevel(1, "stand Hammer 1.6", "click PickUp", "click Drop", "stand Bed 0.5", "click BadDown", "wait 12");
         GrannyTarget enemy = Object.FindObjectsOfType<GrannyTarget>()[0];
         Assert.False(Manager.IsChase || Manager.IsGameOver);
-        Assert.Contains(enemy.SelecetdTarget, enemy.Targets);
+        Assert.Contains(enemy.SelectedTarget, enemy.Targets);
         Assert.False(Shown("Blood") || Shown("GameOver"));
     }
 
