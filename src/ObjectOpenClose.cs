@@ -58,23 +58,23 @@ public class ObjectOpenClose : MonoBehaviour
                 // locker hint again.
                 if (GameManager.GMInstance.PickedObj.name == "Locker" && gameObject.tag == "Locker")
                 {
-                    GameManager.GMInstance.PickedObj.gameObject.GetComponent<Rigidbody>().isKinematic = false;
+                    GameManager.GMInstance.PickedObj.GetComponent<Rigidbody>().isKinematic = false;
                     GameManager.GMInstance.PickedObj.transform.parent = null;
                     GameManager.GMInstance.PickedObj.GetComponent<ObjectOpenClose>().IsDrop = false;
                     GameManager.GMInstance.LockerKey = false;
                 }
                 else if (GameManager.GMInstance.PickedObj.name == "CarKey" && gameObject.tag == "Car")
                 {
-                    GameManager.GMInstance.PickedObj.gameObject.GetComponent<Rigidbody>().isKinematic = false;
+                    GameManager.GMInstance.PickedObj.GetComponent<Rigidbody>().isKinematic = false;
                     GameManager.GMInstance.PickedObj.transform.parent = null;
                     GameManager.GMInstance.PickedObj.GetComponent<ObjectOpenClose>().IsDrop = false;
                 }
                 
             }
-            // The car switch-over waits 1 second in W1 so the open animation can play first.
+            // The car switch-over waits 1 second in EnterCar so the open animation can play first.
             if (gameObject.tag == "Car")
             {
-                StartCoroutine(W1());
+                StartCoroutine(EnterCar());
                 
                 
             }
@@ -99,8 +99,8 @@ public class ObjectOpenClose : MonoBehaviour
         if (IsDown == false)
         {
             MainCam.transform.parent.gameObject.layer = 9;
-            MainCam.transform.position = transform.GetChild(0).transform.position;
-            MainCam.transform.rotation = transform.GetChild(0).transform.rotation;
+            MainCam.transform.position = transform.GetChild(0).position;
+            MainCam.transform.rotation = transform.GetChild(0).rotation;
             // Kinematic while hidden so physics cannot push the body out of the hiding pose.
             MainCam.transform.parent.GetComponent<Rigidbody>().isKinematic = true;
             
@@ -215,7 +215,7 @@ public class ObjectOpenClose : MonoBehaviour
             {
                 GameManager.GMInstance.DoorUnlock++;
                 GameManager.GMInstance.AllObj.Remove(this.gameObject);
-                StartCoroutine(W());
+                StartCoroutine(ShowNextHint());
             }
             // The tool stays in hand 1 second before falling.
             StartCoroutine(DropF());
@@ -242,7 +242,7 @@ public class ObjectOpenClose : MonoBehaviour
         GameManager.GMInstance.Drop.gameObject.SetActive(false);
     }
 
-    IEnumerator W()
+    IEnumerator ShowNextHint()
     {
         yield return new WaitForSeconds(2f);
         if (GameManager.GMInstance.AllObj.Count == 0)
@@ -256,7 +256,7 @@ public class ObjectOpenClose : MonoBehaviour
         GameManager.GMInstance.HintText.gameObject.SetActive(false);
     }
 
-    IEnumerator W1()
+    IEnumerator EnterCar()
     {
         yield return new WaitForSeconds(1f);
         MainCam.SetActive(false);
