@@ -250,8 +250,8 @@ public class GameManager : MonoBehaviour
         yield return new WaitForSeconds(16f);
         // The player takes the pose of the intro camera's first child, so that child marks the
         // spawn point in each camera path.
-        Player.transform.position = StartCam.transform.GetChild(0).transform.position;
-        Player.transform.rotation = StartCam.transform.GetChild(0).transform.rotation;
+        Player.transform.position = StartCam.transform.GetChild(0).position;
+        Player.transform.rotation = StartCam.transform.GetChild(0).rotation;
         Player.SetActive(true);
         SelectedGranny.SetActive(true);
         StartCam.SetActive(false);
@@ -301,39 +301,33 @@ public class GameManager : MonoBehaviour
                 // AllObj held before.
                 if (LevelNo == 0)
                 {
-                    // Locks refers to the same array as Locks_Level_1 after the next line, and
-                    // AllObj to the same list, so changes through either name show in both.
-                    Locks = new GameObject[Locks_Level_1.Length];
+                    // Locks refers to the same array as Locks_Level_1, and AllObj to the same
+                    // list, so changes through either name show in both.
                     Locks = Locks_Level_1;
                     AllObj = AllObj_Level_1;
                 }
                 else if (LevelNo == 1)
                 {
-                    Locks = new GameObject[Locks_Level_2.Length];
                     Locks = Locks_Level_2;
                     AllObj = AllObj_Level_2;
                 }
                 else if (LevelNo == 2)
                 {
-                    Locks = new GameObject[Locks_Level_3.Length];
                     Locks = Locks_Level_3;
                     AllObj = AllObj_Level_3;
                 }
                 else if (LevelNo == 3)
                 {
-                    Locks = new GameObject[Locks_Level_4.Length];
                     Locks = Locks_Level_4;
                     AllObj = AllObj_Level_4;
                 }
                 else if (LevelNo == 6) 
                 {
-                    Locks = new GameObject[Locks_Level_5.Length];
                     Locks = Locks_Level_5;
                     AllObj = AllObj_Level_5;
                 }
                 else if (LevelNo == 7)
                 {
-                    Locks = new GameObject[Locks_Level_6.Length];
                     Locks = Locks_Level_6;
                     AllObj = AllObj_Level_6; 
                 }
