@@ -24,13 +24,13 @@ public class Play : MonoBehaviour
     public AudioClip ButtonSound;
     [Header("====Int====")]
     public int IsFirst;
-    public int LoadLevelNo,b;
+    public int LoadLevelNo,IsNext;
     void Start()
     {
-        b = PlayerPrefs.GetInt("IsNext");
+        IsNext = PlayerPrefs.GetInt("IsNext");
         // Overwrites any value assigned in the Inspector with this object's own AudioSource.
         a1 = gameObject.GetComponent<AudioSource>();
-            if (b == 1)
+            if (IsNext == 1)
             {
                 Front.gameObject.SetActive(false);
                 SelectLevel.gameObject.SetActive(true);
