@@ -17,19 +17,14 @@ public class LockUnlockScript : MonoBehaviour
 
     void Awake()
     {
-        // GetComponentInChildren also searches the object itself, so this returns the root
-        // Transform of Lock and Unlock.
-        Transform lockParent = Lock.GetComponentInChildren<Transform>();
-        Transform unlockParent = Unlock.GetComponentInChildren<Transform>();
-
-        foreach (Transform child in lockParent)
+        foreach (Transform child in Lock.transform)
         {
             if (transform != child)
             {
                 LockObject.Add(child.gameObject);
             }
         }
-        foreach (Transform child in unlockParent)
+        foreach (Transform child in Unlock.transform)
         {
             if (transform != child)
             {
